@@ -195,6 +195,12 @@ namespace vMailMBOXEmailExtractor
                                     // Check for the start of a new email in the mbox file
                                     if (line.StartsWith("From ") || streamReader.EndOfStream)
                                     {
+                                        // The file's last line belongs to the message being
+                                        // written unless it starts a new one.
+                                        if (!line.StartsWith("From "))
+                                        {
+                                            emailLines.AppendLine(line);
+                                        }
                                         // If there are email lines accumulated, write them to an .eml file
                                         if (emailLines.Length > 0)
                                         {
@@ -250,9 +256,9 @@ namespace vMailMBOXEmailExtractor
                                                 }
                                             }
                                         }
-                                        // At end of stream the final line is neither appended nor
-                                        // written out. A "From " line inside a body also starts a
-                                        // new message, because the line is not unescaped.
+                                        // A "From " line at end of stream starts no message. A
+                                        // "From " line inside a body also starts a new message,
+                                        // because the line is not unescaped.
                                         if (!streamReader.EndOfStream)
                                         {
                                             // Start collecting lines for the next email if not EOF
