@@ -272,7 +272,12 @@ namespace vMailMBOXEmailExtractor
                                         emailLines.AppendLine(line);
                                     }
                                 }
-                                catch { }
+                                catch
+                                {
+                                    // A failed write ends the run, so the next message is not
+                                    // merged into the one that failed.
+                                    break;
+                                }
                             }
                         }
                     }
