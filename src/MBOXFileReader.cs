@@ -218,7 +218,7 @@ namespace vMailMBOXEmailExtractor
                                             // D8 keeps names sortable up to 99,999,999 messages;
                                             // beyond that the names grow longer and sort out of
                                             // order.
-                                            string emailFilePath = PathCombine(tempMboxPath, $"{emailFileName}{".eml"}");
+                                            string emailFilePath = PathCombine(tempMboxPath, $"{emailFileName}.eml");
                                             File.WriteAllText(emailFilePath, emailContent);
                                             temp_filelist.Add(emailFilePath);
                                             // Incremented before reporting, so the count shown is
